@@ -171,8 +171,8 @@ public class FPV_JoystickScript : MonoBehaviour
 		foreach (Touch ua in Input.touches) {
 			touchPosition.x = ua.position.x;
 			// Touch y counts from the bottom but GUI and Rect space count from the top, so it is
-			// flipped. When sw and sh are 1 this flip uses 1 rather than the screen height.
-			touchPosition.y = sh - ua.position.y;
+			// flipped with the screen height.
+			touchPosition.y = Screen.height - ua.position.y;
 									
 			//	Left joystick
 			if(leftJoystickGhostRect.Contains(touchPosition)) {

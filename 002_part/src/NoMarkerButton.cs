@@ -16,7 +16,7 @@ public class NoMarkerButton : MonoBehaviour
 
     private void OnGUI()
     {
-        // This only records the request in PlayerPrefs. Nothing here loads a scene.
+        // This only records the request in PlayerPrefs. SceneLoader's Update loads the scene.
         if (noMarkerButton.Button())
         {
             PlayerPrefs.SetString("SceneName", "outer-nomarker");

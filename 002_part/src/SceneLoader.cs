@@ -14,6 +14,11 @@ public class SceneLoader : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		// Takes up a change that NoMarkerButton recorded in PlayerPrefs.
+		if (PlayerPrefs.GetInt("ChangeScene") == 1) {
+			PlayerPrefs.SetInt("ChangeScene", 0);
+			ChangeScene(PlayerPrefs.GetString("SceneName"));
+		}
 	}
 
 	/// <summary>

@@ -31,6 +31,8 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { m_values[key] = value; }
         public static void SetString(string key, string value) { m_values[key] = value; }
+        public static int GetInt(string key) { return m_values.TryGetValue(key, out object value) ? (int)value : 0; }
+        public static string GetString(string key) { return m_values.TryGetValue(key, out object value) ? (string)value : ""; }
     }
 
     /// <summary>Stands in for the Android activity that hosts the app: a call is logged with its class and method.</summary>
