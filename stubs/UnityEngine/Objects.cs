@@ -95,11 +95,7 @@ namespace UnityEngine
         public Vector3 position;
         public Quaternion rotation = Quaternion.identity;
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
-        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
@@ -116,7 +112,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation, Transform relativeTo)
         {
-            position = position + (relativeTo ? relativeTo.TransformDirection(translation) : translation);
+            position = position + relativeTo.TransformDirection(translation);
         }
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
