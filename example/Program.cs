@@ -17,7 +17,15 @@ public static class Program
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         string[] flags = { "editor", "nogyro", "retina" };
         Scenes.Reset(p_args.Contains("editor"), !p_args.Contains("nogyro"), p_args.Contains("retina"));
-        Scenes.Load(p_args.FirstOrDefault(a => !flags.Contains(a)) ?? "LoaderScene");
+        try
+        {
+            Scenes.Load(p_args.FirstOrDefault(a => !flags.Contains(a)) ?? "LoaderScene");
+        }
+        catch (ArgumentException e)
+        {
+            Console.WriteLine(e.Message);
+            return;
+        }
         Console.WriteLine("Scene " + Scenes.Current + ": one line of input a frame, events separated by ';'");
 
         string line;
