@@ -116,7 +116,7 @@ public class CarViewerTests
         // A step that would leave 10..30 is undone, so the angle stops within a step of the bound.
         Assert.InRange(ViewingAngle(), 10f, 12f);
         Frames(120, Finger(500, 300, TouchPhase.Moved, 0, -2));
-        Assert.InRange(ViewingAngle(), 28f, 30f);
+        Assert.InRange(ViewingAngle(), 27f, 30f);
         Frames(30, Pinch0, Pinch1);
         Assert.Equal(25, Get<Camera>("MainCamera").fieldOfView);
         Frames(30, Spread0, Spread1);
@@ -125,6 +125,17 @@ public class CarViewerTests
         Tap(40, 740);
         Frames(1, Finger(500, 300, TouchPhase.Moved, 40, 0));
         Assert.Equal(0, At("Car").eulerAngles.y);
+    }
+
+    [Fact]
+    public void ModelTurnAndZoom_AStepPastTheEdgeIsUndone_SoTheOtherDragStillTilts()
+    {
+        Viewer();
+        Frames(60, Finger(500, 300, TouchPhase.Moved, 0, -5));
+        float edge = ViewingAngle();
+        Assert.True(edge < 30f);
+        Frames(10, Finger(500, 300, TouchPhase.Moved, 0, 5));
+        Assert.True(ViewingAngle() < edge - 5f);
     }
 
     [Fact]

@@ -49,13 +49,15 @@ public class ObjectRotation : MonoBehaviour
 				// between 10 and 30 degrees.
 				if(Mathf.Abs(touch.deltaPosition.x) < 10 && angle > minViewingAngle && angle < maxViewingAngle)
 				{
+					Vector3 previousPosition = MainCamera.transform.position;
 					tiltCamera(MainCamera, touch, 1);
 					float per = calculateViewingAngle(MainCamera);
-					// If the step leaves the range, the same step is applied in reverse.
-					// Time.deltaTime is unchanged within the frame, so the camera returns exactly.
+					// If the step leaves the range, the camera goes back to where it stood before
+					// the step and is re-aimed at lookPosition.
 					if(per <= minViewingAngle || per >= maxViewingAngle)
 					{
-						tiltCamera(MainCamera, touch, -1);
+						MainCamera.transform.position = previousPosition;
+						MainCamera.transform.LookAt(lookPosition, Vector3.up);
 					}
 				}
 			}
@@ -103,7 +105,7 @@ public class ObjectRotation : MonoBehaviour
 
 	private void tiltCamera(Camera p_camera, Touch p_touch, int p_direction)
 	{
-		// Moves along the camera's local up axis. p_direction -1 undoes a step of +1.
+		// Moves along the camera's local up axis. p_direction -1 moves the other way.
 		p_camera.transform.Translate(new Vector3(0, -p_touch.deltaPosition.y * Time.deltaTime * rotatingRateY * p_direction, 0), p_camera.transform);
 		p_camera.transform.LookAt(lookPosition, Vector3.up);
 	}
