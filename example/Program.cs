@@ -101,7 +101,7 @@ public static class Program
                 GameObject target = GameObject.Find(send[1]);
                 if (target)
                 {
-                    target.SendMessage(send[2], send.Length > 3 ? send[3] : null);
+                    target.SendMessage(send[2], send.Length > 3 ? send[3] : "");
                 }
             }
             Scenes.Step();
