@@ -16,7 +16,7 @@ public static class Scenes
     private static readonly string[] m_placeNames = { "marina_day", "padang", "shanton", "marina_night" };
 
     /// <summary>
-    /// The device at start: a 1024 x 768 screen in LandscapeLeft, held upright, gyroscope attitude identity.
+    /// The device at start: a 1024 x 768 screen in LandscapeLeft, held upright, gyroscope off, attitude identity.
     /// </summary>
     public static void Reset(bool p_editor, bool p_gyroscope, bool p_retina)
     {
@@ -27,7 +27,7 @@ public static class Scenes
         Screen.height = 768;
         Screen.orientation = ScreenOrientation.LandscapeLeft;
         Input.acceleration = new Vector3(-1, 0, 0);
-        Input.gyro.attitude = Quaternion.identity;
+        Input.gyro = new Gyroscope();
         Input.touches = new Touch[0];
         Input.mouse = Vector2.zero;
         Time.deltaTime = 1f / 30f;

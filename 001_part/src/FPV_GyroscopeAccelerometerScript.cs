@@ -34,6 +34,8 @@ public class FPV_GyroscopeAccelerometerScript : MonoBehaviour
 	{
 		thisTransform = gameObject.transform;
 		thisCharacter = (CharacterController)gameObject.GetComponent(typeof(CharacterController));
+		// The gyroscope reports its attitude only once enabled; on here, so the menu can switch to it later.
+		Input.gyro.enabled = true;
 
 		// In the editor with the mouse option on, both sensors are switched off for the whole
 		// session.

@@ -15,7 +15,11 @@ namespace UnityEngine
 
     public sealed class Gyroscope
     {
-        public Quaternion attitude = Quaternion.identity;
+        public bool enabled;
+        private Quaternion m_attitude = Quaternion.identity;
+
+        /// <summary>What the sensor reads; identity until a script enables the gyroscope.</summary>
+        public Quaternion attitude { get { return enabled ? m_attitude : Quaternion.identity; } set { m_attitude = value; } }
     }
 
     public static class Input
