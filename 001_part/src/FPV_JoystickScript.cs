@@ -72,7 +72,7 @@ public class FPV_JoystickScript : MonoBehaviour
 	// Use this for initialization
 	public void Start () {
 		thisTransform = gameObject.transform;
-		FPV_GyroAccel = (FPV_GyroscopeAccelerometerScript)thisTransform.GetComponent(typeof(FPV_GyroscopeAccelerometerScript)) as FPV_GyroscopeAccelerometerScript;
+		FPV_GyroAccel = thisTransform.GetComponent(typeof(FPV_GyroscopeAccelerometerScript)) as FPV_GyroscopeAccelerometerScript;
 		thisCharacter = (CharacterController)thisTransform.GetComponent(typeof(CharacterController));	
 	}
 	

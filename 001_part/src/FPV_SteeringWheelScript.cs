@@ -37,7 +37,7 @@ public class FPV_SteeringWheelScript : MonoBehaviour
 		playerCharacterController = (CharacterController)velocitySourceTransform.GetComponent(typeof(CharacterController));
 		
 		thisTransform = gameObject.transform;
-		FPV_GyroAccel = (FPV_GyroscopeAccelerometerScript)gameObject.GetComponent(typeof(FPV_GyroscopeAccelerometerScript)) as FPV_GyroscopeAccelerometerScript;
+		FPV_GyroAccel = gameObject.GetComponent(typeof(FPV_GyroscopeAccelerometerScript)) as FPV_GyroscopeAccelerometerScript;
 	}
 	
 	// Update is called once per frame
