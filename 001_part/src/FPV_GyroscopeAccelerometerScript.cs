@@ -91,11 +91,9 @@ public class FPV_GyroscopeAccelerometerScript : MonoBehaviour
 	public void MouseUpdate() {
 		// Roll is forced to zero before each mouse rotation, so drift from rotating in world space
 		// never builds up.
-		int constraint = 0;
-	
 		Quaternion tRotation = thisTransform.rotation;
 		Vector3 tEuler = tRotation.eulerAngles;
-		tEuler.z = constraint;
+		tEuler.z = 0;
 		tRotation.eulerAngles = tEuler;
 		thisTransform.rotation = tRotation;
 		if(!invertMouseAxis) thisTransform.Rotate(mouseSensitivity*Input.GetAxis("Mouse Y"), mouseSensitivity*Input.GetAxis("Mouse X"), 0, Space.World);

@@ -65,9 +65,6 @@ public class FPV_SteeringWheelScript : MonoBehaviour
 		if(!(tAngles.z >= 180) && !(tAngles.z <= deadZoneDegrees)) tEulerAngles.z = (tAngles.z - deadZoneDegrees)*Mathf.Deg2Rad;
 		if(!(tAngles.z <= 180) && !(tAngles.z >= (360-deadZoneDegrees))) tEulerAngles.z = (tAngles.z + deadZoneDegrees)*Mathf.Deg2Rad;
 		
-		// Pitch is worked out but never used for steering.
-		tEulerAngles.x = tAngles.x*Mathf.Deg2Rad;
-		
 		// Roll steers by its sine, so the turn rate peaks at 90 degrees of roll beyond the dead
 		// zone.
 		FPV_GyroAccel.yawOffset -= Mathf.Sin(tEulerAngles.z)*Time.deltaTime*tMaxRotationSpeed;

@@ -23,7 +23,6 @@ public class FPV_scene1_GUIscript : MonoBehaviour
 	void OnGUI ()
 	{
 		int thisScreenWidth = Screen.width;
-		int thisScreenHeight = Screen.height;
 
 		// The orientation menu is drawn only on a device, never in the editor.
 		if (!Application.isEditor)

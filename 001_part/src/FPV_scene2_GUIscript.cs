@@ -25,7 +25,6 @@ public class FPV_scene2_GUIscript : MonoBehaviour
 	void OnGUI ()
 	{
 		int thisScreenWidth = Screen.width;
-		int thisScreenHeight = Screen.height;
 
 		// The orientation menu is drawn only on a device, never in the editor.
 		if (!Application.isEditor)
