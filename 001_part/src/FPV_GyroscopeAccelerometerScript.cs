@@ -70,13 +70,13 @@ public class FPV_GyroscopeAccelerometerScript : MonoBehaviour
 		tempAccelVector.x = Vector3.Angle(Input.acceleration, Vector3.forward) - 90;
 		
 		if(Screen.orientation == ScreenOrientation.Portrait)
-			tempAccelVector.z = Mathf.Atan2(-Input.acceleration.x,-Input.acceleration.y)*57.29578f;
+			tempAccelVector.z = Mathf.Atan2(-Input.acceleration.x,-Input.acceleration.y)*Mathf.Rad2Deg;
 		if(Screen.orientation == ScreenOrientation.PortraitUpsideDown)
-			tempAccelVector.z = Mathf.Atan2(Input.acceleration.x,Input.acceleration.y)*57.29578f;
+			tempAccelVector.z = Mathf.Atan2(Input.acceleration.x,Input.acceleration.y)*Mathf.Rad2Deg;
 		if(Screen.orientation == ScreenOrientation.LandscapeLeft)
-			tempAccelVector.z = Mathf.Atan2(Input.acceleration.y,-Input.acceleration.x)*57.29578f;
+			tempAccelVector.z = Mathf.Atan2(Input.acceleration.y,-Input.acceleration.x)*Mathf.Rad2Deg;
 		if(Screen.orientation == ScreenOrientation.LandscapeRight)
-			tempAccelVector.z = Mathf.Atan2(-Input.acceleration.y,Input.acceleration.x)*57.29578f;
+			tempAccelVector.z = Mathf.Atan2(-Input.acceleration.y,Input.acceleration.x)*Mathf.Rad2Deg;
 		
 		// Roll is damped as pitch nears plus or minus 90. At x = 0 the factor is 1, and at x = 90
 		// the exponent goes to minus infinity, so roll goes to 0.

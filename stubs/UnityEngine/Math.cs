@@ -6,6 +6,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Deg2Rad = MathF.PI / 180f;
+        public const float Rad2Deg = 57.29578f;
 
         public static float Sqrt(float f) { return MathF.Sqrt(f); }
         public static float Sin(float f) { return MathF.Sin(f); }
