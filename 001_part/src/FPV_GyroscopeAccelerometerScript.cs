@@ -105,11 +105,11 @@ public class FPV_GyroscopeAccelerometerScript : MonoBehaviour
 
 	//	Horizon pitch angle constrainment
 	public void AddHorizonPitch() {
-		Vector3 oldPosition = thisTransform.TransformDirection(Vector3.forward);
+		Vector3 forwardDirection = thisTransform.TransformDirection(Vector3.forward);
 		// Lifts the look target by sin(-horizonPitchAngle). With -30 it rises by 0.5, which tilts
 		// the view upward.
 		Vector3 newPosition = thisTransform.position + new Vector3(0, Mathf.Sin(-Mathf.Deg2Rad*horizonPitchAngle), 0);
-		thisTransform.LookAt(newPosition + oldPosition, thisTransform.up);
+		thisTransform.LookAt(newPosition + forwardDirection, thisTransform.up);
 	}
 
 	// Constraint rotation axes

@@ -168,17 +168,17 @@ public class FPV_JoystickScript : MonoBehaviour
 		float tempFloat = 0;
 		
 		Rect tRect = new Rect();
-		foreach (Touch ua in Input.touches) {
-			touchPosition.x = ua.position.x;
+		foreach (Touch touch in Input.touches) {
+			touchPosition.x = touch.position.x;
 			// Touch y counts from the bottom but GUI and Rect space count from the top, so it is
 			// flipped with the screen height.
-			touchPosition.y = Screen.height - ua.position.y;
+			touchPosition.y = Screen.height - touch.position.y;
 									
 			//	Left joystick
 			if(leftJoystickGhostRect.Contains(touchPosition)) {
 				leftJoystickEnabled = true;
 				
-				if(ua.phase == TouchPhase.Began) {
+				if(touch.phase == TouchPhase.Began) {
 					leftJoystickCenter.x = touchPosition.x/sw;
 					leftJoystickCenter.y = touchPosition.y/sh;
 				}
@@ -238,7 +238,7 @@ public class FPV_JoystickScript : MonoBehaviour
 			if(rightJoystickGhostRect.Contains(touchPosition)) {
 				rightJoystickEnabled = true;
 				
-				if(ua.phase == TouchPhase.Began) {
+				if(touch.phase == TouchPhase.Began) {
 					rightJoystickCenter.x = touchPosition.x/sw;
 					rightJoystickCenter.y = touchPosition.y/sh;
 				}
@@ -274,7 +274,7 @@ public class FPV_JoystickScript : MonoBehaviour
 			if(jumpTexture && thisCharacter.isGrounded && tRect.Contains(touchPosition)) jump = true;
 			
 			//	Double tap jump while grounded
-			if(doubleTapRightJoystickToJump && thisCharacter.isGrounded && ua.phase == TouchPhase.Began && rightJoystickGhostRect.Contains(touchPosition)) {
+			if(doubleTapRightJoystickToJump && thisCharacter.isGrounded && touch.phase == TouchPhase.Began && rightJoystickGhostRect.Contains(touchPosition)) {
 				// Counts taps on the right stick. A second tap before the counter falls back to 0
 				// makes a jump, which leaves about one second between taps.
 				doubleTapCounter++;

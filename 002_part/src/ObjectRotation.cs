@@ -51,10 +51,10 @@ public class ObjectRotation : MonoBehaviour
 				{
 					Vector3 previousPosition = MainCamera.transform.position;
 					tiltCamera(MainCamera, touch, 1);
-					float per = calculateViewingAngle(MainCamera);
+					float newAngle = calculateViewingAngle(MainCamera);
 					// If the step leaves the range, the camera goes back to where it stood before
 					// the step and is re-aimed at lookPosition.
-					if(per <= minViewingAngle || per >= maxViewingAngle)
+					if(newAngle <= minViewingAngle || newAngle >= maxViewingAngle)
 					{
 						MainCamera.transform.position = previousPosition;
 						MainCamera.transform.LookAt(lookPosition, Vector3.up);
